@@ -231,6 +231,7 @@ public class GameManager : MonoBehaviour
         getBoxNumber = 0;
         currentHealth = maxHealth;
         OpenUnlockPanel();
+        OpenReviewPanel();
 
         SetHealthText();
         SetGoldText();

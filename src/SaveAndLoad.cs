@@ -44,6 +44,7 @@ public class SaveAndLoad : MonoBehaviour
         {
             LoadData();
             SetLanguage();
+            GameObject.Find("IAPManager").GetComponent<IAPManager>().InitReduceTimerForSupply();
 
             isNotFirst = true;
         }
