@@ -460,7 +460,7 @@ public static class MainScene
 
         gameManager.gameTitlePanel = Panel("TitlePanel", canvas);
         gameManager.gameTitlePanel.AddComponent<Button>().onClick.AddListener(gameManager.CloseTitlePanel);
-        gameManager.gameTitleText = Label("TitleText", gameManager.gameTitlePanel, "Lab Escape");
+        gameManager.gameTitleText = Label("TitleText", gameManager.gameTitlePanel);
 
         // ---------------- References between the managers
         gameManager.gameStartAnim = gameStartAnim;
@@ -706,11 +706,9 @@ public static class MainScene
 
     // A label, picture or button on the canvas. Only panels block the taps meant for what lies
     // under them; a name of null puts the part on the parent itself.
-    static Text Label(string name, GameObject parent, string text = "")
+    static Text Label(string name, GameObject parent)
     {
-        Text label = Obj(name, parent).AddComponent<Text>();
-        label.text = text;
-        return label;
+        return Obj(name, parent).AddComponent<Text>();
     }
 
     static Image Img(string name, GameObject parent)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -14,20 +15,19 @@ public abstract class GameTest : IDisposable
 {
     protected readonly string SavePath = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
 
+    // The game's statics as their type initializers leave them, taken before any test runs.
+    static readonly Dictionary<FieldInfo, object> InitialStatics = typeof(GameManager).Assembly.GetTypes()
+        .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+        .Where(f => !f.IsLiteral && !f.IsInitOnly)
+        .ToDictionary(f => f, f => f.GetValue(null));
+
     protected GameTest()
     {
         Host.Reset();
         ObscuredPrefs.SavePath = SavePath;
-        foreach (Type type in typeof(GameManager).Assembly.GetTypes())
+        foreach (KeyValuePair<FieldInfo, object> field in InitialStatics)
         {
-            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-            {
-                if (!field.IsLiteral && !field.IsInitOnly)
-                {
-                    field.SetValue(null, null);
-                }
-            }
-            type.TypeInitializer?.Invoke(null, null);
+            field.Key.SetValue(null, field.Value);
         }
         UnityEngine.Random.InitState(7);
     }

@@ -93,6 +93,14 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
+        // A collider that goes out of play ends its contacts, so it triggers again when it comes back.
+        internal override void OnLive(bool live)
+        {
+            if (!live)
+            {
+                Host.EndContacts(id);
+            }
+        }
     }
 
     public class BoxCollider2D : Collider2D

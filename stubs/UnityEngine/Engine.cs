@@ -580,6 +580,11 @@ namespace UnityEngine
             }
         }
 
+        internal static void EndContacts(int id)
+        {
+            pairs.RemoveWhere(key => (int)(key >> 32) == id || (int)(uint)key == id);
+        }
+
         // Trigger messages reach disabled behaviours too, as in Unity, but not an object deactivated meanwhile.
         private static void Trigger(Collider2D self, Collider2D other)
         {
