@@ -41,7 +41,6 @@ namespace UnityEngine
             Time.realTime = 0;
             Time.timeScale = 1f;
             Input.mouseHeld = false;
-            Input.mouseDownFrame = -1;
             Input.escapeFrame = -1;
             Application.targetFrameRate = -1;
             Together.TGSDK.Reset();
@@ -118,7 +117,6 @@ namespace UnityEngine
                     break;
                 case "hold":
                     Input.mouseHeld = true;
-                    Input.mouseDownFrame = Time.frameCount + 1;
                     break;
                 case "release":
                     Input.mouseHeld = false;

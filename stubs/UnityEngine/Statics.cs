@@ -32,12 +32,9 @@ namespace UnityEngine
     public static class Input
     {
         internal static bool mouseHeld;
-        internal static int mouseDownFrame = -1;
         internal static int escapeFrame = -1;
 
         public static bool GetMouseButton(int button) => button == 0 && mouseHeld;
-
-        public static bool GetMouseButtonDown(int button) => button == 0 && mouseDownFrame == Time.frameCount;
 
         public static bool GetKeyDown(KeyCode key) => key == KeyCode.Escape && escapeFrame == Time.frameCount;
 
@@ -92,7 +89,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.Error.WriteLine(message);
-        public static void LogWarning(object message) => Console.Error.WriteLine("warning: " + message);
         public static void LogError(object message) => Console.Error.WriteLine("error: " + message);
     }
 

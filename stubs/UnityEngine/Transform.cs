@@ -38,10 +38,6 @@ namespace UnityEngine
             }
         }
 
-        public int childCount => children.Count;
-
-        public Transform GetChild(int index) => children[index];
-
         public Vector3 position
         {
             get { return parentValue == null ? localPosition : parentValue.TransformPoint(localPosition); }
@@ -52,18 +48,6 @@ namespace UnityEngine
         {
             get { return parentValue == null ? localRotation : parentValue.rotation * localRotation; }
             set { localRotation = parentValue == null ? value : Quaternion.Inverse(parentValue.rotation) * value; }
-        }
-
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
-        public Vector3 localEulerAngles
-        {
-            get { return localRotation.eulerAngles; }
-            set { localRotation = Quaternion.Euler(value); }
         }
 
         public Vector3 lossyScale => parentValue == null ? localScale : Vector3.Scale(parentValue.lossyScale, localScale);
