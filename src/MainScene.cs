@@ -18,10 +18,9 @@ public static class MainScene
 
         // The persistent managers come first: SaveAndLoad.Awake loads into DataManager, and
         // GameManager.Awake reads both.
-        DataManager dataManager = Obj("DataManager").AddComponent<DataManager>();
-        Load(dataManager);
+        Load(Obj("DataManager").AddComponent<DataManager>());
         Obj("SaveAndLoad").AddComponent<SaveAndLoad>();
-        SoundManager soundManager = BuildSoundManager();
+        BuildSoundManager();
         Obj("AdsManager").AddComponent<AdsManager>();
 
         GameObject cameraGB = Obj("Main Camera", null, true, "MainCamera");
@@ -497,7 +496,7 @@ public static class MainScene
         translate.arialFont = arialFont;
     }
 
-    static SoundManager BuildSoundManager()
+    static void BuildSoundManager()
     {
         GameObject go = Obj("SoundManager");
         SoundManager sound = go.AddComponent<SoundManager>();
@@ -516,7 +515,6 @@ public static class MainScene
                 field.SetValue(sound, new AudioClip[] { new AudioClip(name + "0"), new AudioClip(name + "1") });
             }
         }
-        return sound;
     }
 
     static GameObject BuildOverseer()
