@@ -27,18 +27,12 @@ public static class MainScene
         cameraGB.AddComponent<Camera>().orthographicSize = 5f;
         cameraGB.transform.position = new Vector3(0f, 0f, -10f);
 
-        GameManager gameManager = Obj("GameManager").AddComponent<GameManager>();
-        Load(gameManager);
-        Spawner spawner = Obj("Spawner").AddComponent<Spawner>();
-        Load(spawner);
-        CardManager cardManager = Obj("CardManager").AddComponent<CardManager>();
-        Load(cardManager);
-        ShopManager shopManager = Obj("ShopManager").AddComponent<ShopManager>();
-        Load(shopManager);
-        BoxcardManager boxcardManager = Obj("BoxcardManager").AddComponent<BoxcardManager>();
-        Load(boxcardManager);
-        TutorialManager tutorialManager = Obj("TutorialManager").AddComponent<TutorialManager>();
-        Load(tutorialManager);
+        GameManager gameManager = Load(Obj("GameManager").AddComponent<GameManager>());
+        Spawner spawner = Load(Obj("Spawner").AddComponent<Spawner>());
+        CardManager cardManager = Load(Obj("CardManager").AddComponent<CardManager>());
+        ShopManager shopManager = Load(Obj("ShopManager").AddComponent<ShopManager>());
+        BoxcardManager boxcardManager = Load(Obj("BoxcardManager").AddComponent<BoxcardManager>());
+        TutorialManager tutorialManager = Load(Obj("TutorialManager").AddComponent<TutorialManager>());
         IAPManager iapManager = Obj("IAPManager").AddComponent<IAPManager>();
         LockManager lockManager = Obj("LockManager").AddComponent<LockManager>();
         ObjectPooler objectPooler = Obj("ObjectPooler").AddComponent<ObjectPooler>();
@@ -644,9 +638,10 @@ public static class MainScene
         return go;
     }
 
-    static void Load(object target)
+    static T Load<T>(T target)
     {
-        JsonUtility.FromJsonOverwrite(data[target.GetType().Name].ToString(), target);
+        JsonUtility.FromJsonOverwrite(data[typeof(T).Name].ToString(), target);
+        return target;
     }
 
     static GameObject Obj(string name, GameObject parent = null, bool active = true, string tag = null)
