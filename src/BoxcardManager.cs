@@ -512,13 +512,12 @@ public class BoxcardManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Disabling the button makes each card count once, so selectedCardNumber reaches 4 only after
-    /// all four cards are flipped.
+    /// Disabling the button makes each card count once, and RotateBoxcard counts it once its reward
+    /// is paid, so selectedCardNumber reaches 4 only after all four rewards are paid.
     /// </summary>
     public void ClickVeiledBoxcard(int number)
     {
         SoundManager.Instance.FlipCardSound();
-        selectedCardNumber++;
         StartCoroutine(RotateBoxcard(number));
 
         boxcardList[number].cardButton.enabled = false;
@@ -593,6 +592,7 @@ public class BoxcardManager : MonoBehaviour
 
         // Runs after the block above so that rewardGold is already set for duplicate hats.
         AchieveReward(number);
+        selectedCardNumber++;
 
         // Holds the card edge-on for four frames before turning it back.
         yield return null;

@@ -311,10 +311,9 @@ public class Enemy : Edible
             {
                 ChangeMeat();
             }
+
+            isAttacked = false;
         }
-        
-        // Runs even when the hit was ignored, so it clears the flag set by an ongoing knockback.
-        isAttacked = false;        
     }
 
 	IEnumerator DamagedColorAnimation()

@@ -656,8 +656,8 @@ public class GameManager : MonoBehaviour
 
             // The flag appears 15 m before each gate. The counter starts from the saved gate
             // level, so only gates not yet reached get flags, and at most one flag spawns per
-            // tick.
-            if (distance >= nextGateDistance[tempGateLevel] - 15f)
+            // tick. None come once the last gate is passed.
+            if (tempGateLevel < gateMaxLevel && distance >= nextGateDistance[tempGateLevel] - 15f)
             {
                 Instantiate(levelFlag, new Vector3(11f, -1.4f, 0), Quaternion.identity);
                 tempGateLevel++;
@@ -823,8 +823,8 @@ public class GameManager : MonoBehaviour
         }
 
         // A while loop is used so that one long run can pass several gates at once, raising the
-        // saved level once per gate.
-        while (distance >= nextGateDistance[DataManager.Instance.gateLevel])
+        // saved level once per gate, up to gateMaxLevel.
+        while (DataManager.Instance.gateLevel < gateMaxLevel && distance >= nextGateDistance[DataManager.Instance.gateLevel])
         {
             DataManager.Instance.gateLevel++;
             result_equippedmentUnlockText.enabled = true;

@@ -13,6 +13,10 @@ public class Projectile : MonoBehaviour
 
     private void OnEnable()
     {
+        // Pooled projectiles self-deactivate after 10 s; OnDisable cancels this so a reused one
+        // gets a fresh timer.
+        Invoke("DeactiveGameObject", 10);
+
         // Aims once when enabled, at the player's position at that moment; it does not follow
         // afterward.
         if (guided)
@@ -28,10 +32,6 @@ public class Projectile : MonoBehaviour
             float angle = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
             transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);
         }
-
-        // Pooled projectiles self-deactivate after 10 s; OnDisable cancels this so a reused one
-        // gets a fresh timer.
-        Invoke("DeactiveGameObject", 10);
     }
 
     private void OnDisable()

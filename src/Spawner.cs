@@ -5,7 +5,8 @@ using UnityEngine.UI;
 /// <summary>
 /// Runs one spawn loop per object kind, each split into distance stages. Stage k of a kind is
 /// active while distance is in [XSpawnDistance[k], XSpawnDistance[k+1]) and uses XSpawnRate[k], so
-/// each distance array needs one more entry than the stages used, in ascending order.
+/// each distance array needs one more entry than the stages used, in ascending order. The last
+/// stage has no end, so spawning goes on past the last distance.
 /// </summary>
 public class Spawner : MonoBehaviour
 {
@@ -61,7 +62,7 @@ public class Spawner : MonoBehaviour
 		normalEnemyCor[4] = ObjSpawn(normalEnemy, 14, 19, 0, 11, normalEnemySpawnRate[4], normalEnemySpawnDistance[4], normalEnemySpawnDistance[5], "normalEnemySpawnSetting");
 		normalEnemyCor[5] = ObjSpawn(normalEnemy, 14, 22, 0, 11, normalEnemySpawnRate[5], normalEnemySpawnDistance[5], normalEnemySpawnDistance[6], "normalEnemySpawnSetting");
 		normalEnemyCor[6] = ObjSpawn(normalEnemy, 14, 22, 0, 11, normalEnemySpawnRate[6], normalEnemySpawnDistance[6], normalEnemySpawnDistance[7], "normalEnemySpawnSetting");
-		normalEnemyCor[7] = ObjSpawn(normalEnemy, 14, 22, 0, 11, normalEnemySpawnRate[7], normalEnemySpawnDistance[7], normalEnemySpawnDistance[8], "normalEnemySpawnSetting");
+		normalEnemyCor[7] = ObjSpawn(normalEnemy, 14, 22, 0, 11, normalEnemySpawnRate[7], normalEnemySpawnDistance[7], Mathf.Infinity, "normalEnemySpawnSetting");
 		//뚱뚱한 적 스폰세팅
 		fatEnemyCor[0] = ObjSpawn(fatEnemy, 0, 0, 0, 11, fatEnemySpawnRate[0], fatEnemySpawnDistance[0], fatEnemySpawnDistance[1], "fatEnemySpawnSetting");
 		fatEnemyCor[1] = ObjSpawn(fatEnemy, 0, 2, 0, 11, fatEnemySpawnRate[1], fatEnemySpawnDistance[1], fatEnemySpawnDistance[2], "fatEnemySpawnSetting");
@@ -70,7 +71,7 @@ public class Spawner : MonoBehaviour
 		fatEnemyCor[4] = ObjSpawn(fatEnemy, 14, 19, 0, 11, fatEnemySpawnRate[4], fatEnemySpawnDistance[4], fatEnemySpawnDistance[5], "fatEnemySpawnSetting");
 		fatEnemyCor[5] = ObjSpawn(fatEnemy, 14, 22, 0, 11, fatEnemySpawnRate[5], fatEnemySpawnDistance[5], fatEnemySpawnDistance[6], "fatEnemySpawnSetting");
 		fatEnemyCor[6] = ObjSpawn(fatEnemy, 14, 22, 0, 11, fatEnemySpawnRate[6], fatEnemySpawnDistance[6], fatEnemySpawnDistance[7], "fatEnemySpawnSetting");
-		fatEnemyCor[7] = ObjSpawn(fatEnemy, 14, 22, 0, 11, fatEnemySpawnRate[7], fatEnemySpawnDistance[7], fatEnemySpawnDistance[8], "fatEnemySpawnSetting");
+		fatEnemyCor[7] = ObjSpawn(fatEnemy, 14, 22, 0, 11, fatEnemySpawnRate[7], fatEnemySpawnDistance[7], Mathf.Infinity, "fatEnemySpawnSetting");
 		//개 스폰세팅
 		dogEnemyCor[0] = ObjSpawn(dogEnemy, 0, 0, 0, 11, dogEnemySpawnRate[0], dogEnemySpawnDistance[0], dogEnemySpawnDistance[1], "dogEnemySpawnSetting");
 		dogEnemyCor[1] = ObjSpawn(dogEnemy, 1, 1, 0, 11, dogEnemySpawnRate[1], dogEnemySpawnDistance[1], dogEnemySpawnDistance[2], "dogEnemySpawnSetting");
@@ -78,20 +79,20 @@ public class Spawner : MonoBehaviour
 		dogEnemyCor[3] = ObjSpawn(dogEnemy, 1, 3, 0, 11, dogEnemySpawnRate[3], dogEnemySpawnDistance[3], dogEnemySpawnDistance[4], "dogEnemySpawnSetting");
 		dogEnemyCor[4] = ObjSpawn(dogEnemy, 2, 3, 0, 11, dogEnemySpawnRate[4], dogEnemySpawnDistance[4], dogEnemySpawnDistance[5], "dogEnemySpawnSetting");
 		dogEnemyCor[5] = ObjSpawn(dogEnemy, 2, 3, 0, 11, dogEnemySpawnRate[5], dogEnemySpawnDistance[5], dogEnemySpawnDistance[6], "dogEnemySpawnSetting");
-		dogEnemyCor[6] = ObjSpawn(dogEnemy, 2, 3, 0, 11, dogEnemySpawnRate[6], dogEnemySpawnDistance[6], dogEnemySpawnDistance[7], "dogEnemySpawnSetting");
+		dogEnemyCor[6] = ObjSpawn(dogEnemy, 2, 3, 0, 11, dogEnemySpawnRate[6], dogEnemySpawnDistance[6], Mathf.Infinity, "dogEnemySpawnSetting");
 		//거대한 적 스폰세팅
 		giantEnemyCor[0] = ObjSpawn(giantEnemy, 0, 0, 0, 11, giantEnemySpawnRate[0], giantEnemySpawnDistance[0], giantEnemySpawnDistance[1], "giantEnemySpawnSetting");
 		giantEnemyCor[1] = ObjSpawn(giantEnemy, 1, 3, 0, 11, giantEnemySpawnRate[1], giantEnemySpawnDistance[1], giantEnemySpawnDistance[2], "giantEnemySpawnSetting");
 		giantEnemyCor[2] = ObjSpawn(giantEnemy, 4, 5, 0, 11, giantEnemySpawnRate[2], giantEnemySpawnDistance[2], giantEnemySpawnDistance[3], "giantEnemySpawnSetting");
 		giantEnemyCor[3] = ObjSpawn(giantEnemy, 4, 7, 0, 11, giantEnemySpawnRate[3], giantEnemySpawnDistance[3], giantEnemySpawnDistance[4], "giantEnemySpawnSetting");
 		giantEnemyCor[4] = ObjSpawn(giantEnemy, 5, 7, 0, 11, giantEnemySpawnRate[4], giantEnemySpawnDistance[4], giantEnemySpawnDistance[5], "giantEnemySpawnSetting");
-		giantEnemyCor[5] = ObjSpawn(giantEnemy, 5, 7, 0, 11, giantEnemySpawnRate[5], giantEnemySpawnDistance[5], giantEnemySpawnDistance[6], "giantEnemySpawnSetting");
+		giantEnemyCor[5] = ObjSpawn(giantEnemy, 5, 7, 0, 11, giantEnemySpawnRate[5], giantEnemySpawnDistance[5], Mathf.Infinity, "giantEnemySpawnSetting");
 		//로켓 스폰세팅
 		rocketCor[0] = ObjSpawn(rocket, 0, 2, 2, 9, rocketSpawnRate[0], rocketSpawnDistance[0], rocketSpawnDistance[1], "rocketSpawnSetting");
 		rocketCor[1] = ObjSpawn(rocket, 0, 2, 2, 9, rocketSpawnRate[1], rocketSpawnDistance[1], rocketSpawnDistance[2], "rocketSpawnSetting");
 		rocketCor[2] = ObjSpawn(rocket, 0, 2, 2, 9, rocketSpawnRate[2], rocketSpawnDistance[2], rocketSpawnDistance[3], "rocketSpawnSetting");
 		rocketCor[3] = ObjSpawn(rocket, 0, 2, 2, 9, rocketSpawnRate[3], rocketSpawnDistance[3], rocketSpawnDistance[4], "rocketSpawnSetting");
-		rocketCor[4] = ObjSpawn(rocket, 0, 2, 2, 9, rocketSpawnRate[4], rocketSpawnDistance[4], rocketSpawnDistance[5], "rocketSpawnSetting");
+		rocketCor[4] = ObjSpawn(rocket, 0, 2, 2, 9, rocketSpawnRate[4], rocketSpawnDistance[4], Mathf.Infinity, "rocketSpawnSetting");
 		//탱크 스폰세팅
 		tankCor[0] = ObjSpawn(tank, 0, 0, 2, 9, tankSpawnRate[0], tankSpawnDistance[0], tankSpawnDistance[1], "tankSpawnSetting");
 		tankCor[1] = ObjSpawn(tank, 0, 0, 2, 9, tankSpawnRate[1], tankSpawnDistance[1], tankSpawnDistance[2], "tankSpawnSetting");
@@ -100,28 +101,28 @@ public class Spawner : MonoBehaviour
 		tankCor[4] = ObjSpawn(tank, 0, 0, 2, 9, tankSpawnRate[4], tankSpawnDistance[4], tankSpawnDistance[5], "tankSpawnSetting");
 		tankCor[5] = ObjSpawn(tank, 0, 0, 2, 9, tankSpawnRate[5], tankSpawnDistance[5], tankSpawnDistance[6], "tankSpawnSetting");
 		tankCor[6] = ObjSpawn(tank, 0, 0, 2, 9, tankSpawnRate[6], tankSpawnDistance[6], tankSpawnDistance[7], "tankSpawnSetting");
-		tankCor[7] = ObjSpawn(tank, 0, 0, 2, 9, tankSpawnRate[7], tankSpawnDistance[7], tankSpawnDistance[8], "tankSpawnSetting");
+		tankCor[7] = ObjSpawn(tank, 0, 0, 2, 9, tankSpawnRate[7], tankSpawnDistance[7], Mathf.Infinity, "tankSpawnSetting");
 		//에어 서포트 스폰세팅
 		airSupportCor[0] = ObjSpawn(airSupport, 0, 0, 12, 12, airSupportSpawnRate[0], airSupportSpawnDistance[0], airSupportSpawnDistance[1], "airSupportSpawnSetting");
 		airSupportCor[1] = ObjSpawn(airSupport, 0, 0, 12, 12, airSupportSpawnRate[1], airSupportSpawnDistance[1], airSupportSpawnDistance[2], "airSupportSpawnSetting");
 		airSupportCor[2] = ObjSpawn(airSupport, 0, 0, 12, 12, airSupportSpawnRate[2], airSupportSpawnDistance[2], airSupportSpawnDistance[3], "airSupportSpawnSetting");
 		airSupportCor[3] = ObjSpawn(airSupport, 0, 0, 12, 12, airSupportSpawnRate[3], airSupportSpawnDistance[3], airSupportSpawnDistance[4], "airSupportSpawnSetting");
 		airSupportCor[4] = ObjSpawn(airSupport, 0, 0, 12, 12, airSupportSpawnRate[4], airSupportSpawnDistance[4], airSupportSpawnDistance[5], "airSupportSpawnSetting");
-		airSupportCor[5] = ObjSpawn(airSupport, 0, 0, 12, 12, airSupportSpawnRate[5], airSupportSpawnDistance[5], airSupportSpawnDistance[6], "airSupportSpawnSetting");
+		airSupportCor[5] = ObjSpawn(airSupport, 0, 0, 12, 12, airSupportSpawnRate[5], airSupportSpawnDistance[5], Mathf.Infinity, "airSupportSpawnSetting");
 		//철조망 스폰세팅
 		wireCor[0] = ObjSpawn(wire, 0, 0, 1, 10, wireSpawnRate[0], wireSpawnDistance[0], wireSpawnDistance[1], "wireSpawnSetting");
 		wireCor[1] = ObjSpawn(wire, 0, 0, 1, 10, wireSpawnRate[1], wireSpawnDistance[1], wireSpawnDistance[2], "wireSpawnSetting");
 		wireCor[2] = ObjSpawn(wire, 0, 0, 1, 10, wireSpawnRate[2], wireSpawnDistance[2], wireSpawnDistance[3], "wireSpawnSetting");
 		wireCor[3] = ObjSpawn(wire, 0, 0, 1, 10, wireSpawnRate[3], wireSpawnDistance[3], wireSpawnDistance[4], "wireSpawnSetting");
 		wireCor[4] = ObjSpawn(wire, 0, 0, 1, 10, wireSpawnRate[4], wireSpawnDistance[4], wireSpawnDistance[5], "wireSpawnSetting");
-		wireCor[5] = ObjSpawn(wire, 0, 0, 1, 10, wireSpawnRate[5], wireSpawnDistance[5], wireSpawnDistance[6], "wireSpawnSetting");
+		wireCor[5] = ObjSpawn(wire, 0, 0, 1, 10, wireSpawnRate[5], wireSpawnDistance[5], Mathf.Infinity, "wireSpawnSetting");
 		//가시공 스폰세팅
 		spikeballCor[0] = ObjSpawn(spikeball, 0, 0, 2, 8, spikeballSpawnRate[0], spikeballSpawnDistance[0], spikeballSpawnDistance[1], "spikeballSpawnSetting");
 		spikeballCor[1] = ObjSpawn(spikeball, 0, 0, 2, 8, spikeballSpawnRate[1], spikeballSpawnDistance[1], spikeballSpawnDistance[2], "spikeballSpawnSetting");
 		spikeballCor[2] = ObjSpawn(spikeball, 0, 0, 2, 8, spikeballSpawnRate[2], spikeballSpawnDistance[2], spikeballSpawnDistance[3], "spikeballSpawnSetting");
 		spikeballCor[3] = ObjSpawn(spikeball, 0, 0, 2, 8, spikeballSpawnRate[3], spikeballSpawnDistance[3], spikeballSpawnDistance[4], "spikeballSpawnSetting");
 		spikeballCor[4] = ObjSpawn(spikeball, 0, 0, 2, 8, spikeballSpawnRate[4], spikeballSpawnDistance[4], spikeballSpawnDistance[5], "spikeballSpawnSetting");
-		spikeballCor[5] = ObjSpawn(spikeball, 0, 0, 2, 8, spikeballSpawnRate[5], spikeballSpawnDistance[5], spikeballSpawnDistance[6], "spikeballSpawnSetting");
+		spikeballCor[5] = ObjSpawn(spikeball, 0, 0, 2, 8, spikeballSpawnRate[5], spikeballSpawnDistance[5], Mathf.Infinity, "spikeballSpawnSetting");
 	}
 	/// <summary>
 	/// This does nothing once the game is over. Otherwise it starts the box, gold and every kind's

@@ -52,6 +52,18 @@ public class LobbyTests : GameTest
     }
 
     [Fact]
+    public void WithEveryGateOpenTheRunCountsOnAndTheResultSaysAllIsUnlocked()
+    {
+        ObscuredPrefs.SetInt("3", 8);
+        LaunchReturning();
+        GameManager game = Find<GameManager>("GameManager");
+        game.nextGateDistance = game.nextGateDistance.Take(game.gateMaxLevel).ToArray();
+        Do("click TapToStart", "wait 4");
+        Assert.True(game.distance > 10f);
+        Assert.Contains("ResultNextLevel: Unlock All Stuff!", Do("click SettingButton", "click GiveUp", "show ResultPanel"));
+    }
+
+    [Fact]
     public void SettingPausesTheRunTogglesSoundAndGiveUpEndsItWithTheResult()
     {
         LaunchReturning();

@@ -169,6 +169,12 @@ public class RunTests : GameTest
         Do("wait 0.3");
         Assert.True(armoured.transform.position.x > PlayerTransform.position.x + 1f);
         Assert.Equal(6d, DataManager.Instance.currentGold);
+
+        Enemy twoArmour = Spawn(Spawner.normalEnemy[20]).GetComponent<Enemy>();
+        Do("wait 0.034");
+        twoArmour.ExcuteDamagedAndKnockback(1f, PlayerTransform, false);
+        twoArmour.ExcuteDamagedAndKnockback(1f, PlayerTransform, false);
+        Assert.Equal(2, twoArmour.hp);
     }
 
     [Fact]
@@ -283,7 +289,7 @@ public class RunTests : GameTest
     }
 
     [Fact]
-    public void SpawnStageFallsBackToStageZeroThenFollowsTheDistanceBand()
+    public void SpawnStageFallsBackToStageZeroThenFollowsTheDistanceBandAndTheLastRunsOnPastItsEnd()
     {
         LaunchReturning();
         Game.distance = 100000f;
@@ -293,6 +299,13 @@ public class RunTests : GameTest
         Do("wait 4");
         Assert.NotEmpty(SpawnedNormalEnemies());
         Assert.All(SpawnedNormalEnemies(), i => Assert.InRange(i, 8, 13));
+
+        Game.distance = 4600f;
+        Do("wait 20");
+        Game.distance = 100001f;
+        Do("wait 20");
+        Assert.NotEmpty(SpawnedNormalEnemies());
+        Assert.All(SpawnedNormalEnemies(), i => Assert.InRange(i, 14, 22));
     }
 
     static int[] SpawnedNormalEnemies()

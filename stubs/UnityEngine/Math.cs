@@ -211,6 +211,7 @@ namespace UnityEngine
         public const float PI = (float)Math.PI;
         public const float Rad2Deg = 57.29578f;
         public const float Deg2Rad = 0.017453292f;
+        public const float Infinity = float.PositiveInfinity;
 
         public static float Abs(float f) => Math.Abs(f);
         public static int Abs(int i) => Math.Abs(i);
