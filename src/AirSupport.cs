@@ -4,8 +4,8 @@ using UnityEngine;
 
 public class AirSupport : MonoBehaviour
 {
-    public UnityEngine.GameObject[] spawnEnemy;
-    public UnityEngine.Transform spawnPos;
+    public GameObject[] spawnEnemy;
+    public Transform spawnPos;
     private GameManager gameManager;
     public float leftMoveSpeed = 2f;
     private void Awake()
@@ -26,7 +26,7 @@ public class AirSupport : MonoBehaviour
         // screen.
         transform.Translate(Vector2.left * (GameManager.playerMoveSpeed + leftMoveSpeed) * Time.deltaTime);
     }
-    private System.Collections.IEnumerator SpawnEnemy()
+    private IEnumerator SpawnEnemy()
     {
         // Random.Range is re-evaluated each iteration, so the count is not a fixed 3 or 4;
         // iterations skipped during special states do not wait.
@@ -40,7 +40,7 @@ public class AirSupport : MonoBehaviour
             }
         }
     }
-    private System.Collections.IEnumerator MoveDownEnemy(UnityEngine.Transform enemyTransform)
+    private IEnumerator MoveDownEnemy(Transform enemyTransform)
     {
         // The collider stays off while dropping so the enemy cannot be hit or touched mid-air.
         enemyTransform.GetComponent<Collider2D>().enabled = false;
@@ -57,7 +57,7 @@ public class AirSupport : MonoBehaviour
         enemyTransform.GetComponent<Enemy>().ChangeSortLayerOrder();
         enemyTransform.GetComponent<Collider2D>().enabled = true;
     }
-    private void OnTriggerEnter2D(UnityEngine.Collider2D coll)
+    private void OnTriggerEnter2D(Collider2D coll)
     {
         if (coll.CompareTag("EndLine"))
         {

@@ -1,41 +1,40 @@
 using System.Collections;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.UI;
 
 public class CardManager : MonoBehaviour
 {
-    public UnityEngine.UI.Text cardPanelTitleText;
-    public UnityEngine.UI.GridLayoutGroup gridlayoutGroup;
-    public UnityEngine.GameObject[] cardDestroyedGameObject;
-    public CardManager.CardProperty[] cardProperty;
-    public CardManager.CardList[] cardList;
-    public UnityEngine.GameObject cardPanel;
-    private UnityEngine.GameObject[] tempCardArray;
-    private UnityEngine.UI.Button[] cardButton;
+    public Text cardPanelTitleText;
+    public GridLayoutGroup gridlayoutGroup;
+    public GameObject[] cardDestroyedGameObject;
+    public CardProperty[] cardProperty;
+    public CardList[] cardList;
+    public GameObject cardPanel;
+    private GameObject[] tempCardArray;
+    private Button[] cardButton;
     private GameManager gameManager;
     public Player player;
     [Header("Player Skill")]
-    public UnityEngine.GameObject carpace;
-    public UnityEngine.Sprite[] carpaceSprite;
-    public UnityEngine.GameObject[] unicorn;
-    public UnityEngine.GameObject hedgehog;
-    public UnityEngine.Sprite[] hedgehogSprite;
-    public UnityEngine.GameObject tongue;
-    public UnityEngine.GameObject syringe;
-    public UnityEngine.Sprite[] syringeSprite;
-    public UnityEngine.GameObject rottenMaggot;
-    public UnityEngine.Sprite[] rottenMaggotSprite;
-    public UnityEngine.GameObject magnetSprite;
-    public UnityEngine.Sprite[] magnetRealSprite;
-    public UnityEngine.GameObject magnet;
-    public UnityEngine.CircleCollider2D magnetCollider;
-    public UnityEngine.GameObject overseer;
-    public UnityEngine.GameObject infestor;
-    public UnityEngine.GameObject[] orbitingTeratoma;
-    public UnityEngine.GameObject[] orbitingSpine;
-    public UnityEngine.GameObject motherMaggot;
+    public GameObject carpace;
+    public Sprite[] carpaceSprite;
+    public GameObject[] unicorn;
+    public GameObject hedgehog;
+    public Sprite[] hedgehogSprite;
+    public GameObject tongue;
+    public GameObject syringe;
+    public Sprite[] syringeSprite;
+    public GameObject rottenMaggot;
+    public Sprite[] rottenMaggotSprite;
+    public GameObject magnetSprite;
+    public Sprite[] magnetRealSprite;
+    public GameObject magnet;
+    public CircleCollider2D magnetCollider;
+    public GameObject overseer;
+    public GameObject infestor;
+    public GameObject[] orbitingTeratoma;
+    public GameObject[] orbitingSpine;
+    public GameObject motherMaggot;
     private bool syringeActivate;
     private float syringeSpeedUpAmount;
     public float syringeDefenseUpAmount;
@@ -45,7 +44,7 @@ public class CardManager : MonoBehaviour
     private bool rottenMaggotActivate;
     public bool rottenMaggotInvincibile;
     public RainOfFlesh rainOfFlesh;
-    public UnityEngine.Font arialFont;
+    public Font arialFont;
     private int[] selectedCardNumber = new int[3];
     private void Awake()
     {
@@ -146,7 +145,7 @@ public class CardManager : MonoBehaviour
         {
             do
             {
-                tempCardArray = ShuffleArray<GameObject>(tempCardArray);
+                tempCardArray = ShuffleArray(tempCardArray);
             }
             while (IsCardMaxLevel(tempCardArray[0]) || IsCardMaxLevel(tempCardArray[1]) || IsCardMaxLevel(tempCardArray[2]));
         }
@@ -174,7 +173,7 @@ public class CardManager : MonoBehaviour
     /// Buttons stay disabled for 0.3 s of unscaled time so a tap that opened the panel cannot also
     /// pick a card; realtime is used because time scale is stopped while the panel is open.
     /// </summary>
-    private System.Collections.IEnumerator InstantlyInactiveButton()
+    private IEnumerator InstantlyInactiveButton()
     {
         for (int i = 0; i < cardButton.Length; i++)
         {
@@ -354,7 +353,7 @@ public class CardManager : MonoBehaviour
     /// All orbiters are hidden first so a lower count never leaves extras active; counts other than
     /// 1 to 3 leave them all hidden.
     /// </summary>
-    private void SetOrbitPosition(int orbitNumber, UnityEngine.GameObject[] orbitGB)
+    private void SetOrbitPosition(int orbitNumber, GameObject[] orbitGB)
     {
         for (int i = 0; i < orbitGB.Length; i++)
         {
@@ -389,7 +388,7 @@ public class CardManager : MonoBehaviour
             StartCoroutine(SyringeActivate());
         }
     }
-    private System.Collections.IEnumerator SyringeActivate()
+    private IEnumerator SyringeActivate()
     {
         // Runs only at exactly base speed and outside puff, boost and summon states, so it never
         // stacks on another speed change.
@@ -423,7 +422,7 @@ public class CardManager : MonoBehaviour
             Debug.Log("ActivateSyringe");
         }
     }
-    private System.Collections.IEnumerator ActivateRottenMaggotCoroutine()
+    private IEnumerator ActivateRottenMaggotCoroutine()
     {
         while (!gameManager.gameOver)
         {
@@ -444,7 +443,7 @@ public class CardManager : MonoBehaviour
     /// <summary>
     /// The 1.5 s wait is in realtime because time scale is still stopped while the result shows.
     /// </summary>
-    private System.Collections.IEnumerator ReturnOriginalCardSetting()
+    private IEnumerator ReturnOriginalCardSetting()
     {
         yield return new WaitForSecondsRealtime(1.5f);
         for (int i = 0; i < cardButton.Length; i++)
@@ -511,8 +510,8 @@ public class CardManager : MonoBehaviour
     [System.Serializable]
     public class CardList
     {
-        public UnityEngine.GameObject cardGameObject;
-        public UnityEngine.UI.Text cardTitleText;
-        public UnityEngine.UI.Text cardExplanationText;
+        public GameObject cardGameObject;
+        public Text cardTitleText;
+        public Text cardExplanationText;
     }
 }

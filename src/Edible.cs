@@ -52,7 +52,7 @@ public class Edible : MonoBehaviour
         // slower than the background.
         transform.Translate(Vector2.left * (GameManager.playerMoveSpeed - moveSpeed) * Time.deltaTime);
     }
-    private void OnTriggerEnter2D(UnityEngine.Collider2D coll)
+    private void OnTriggerEnter2D(Collider2D coll)
     {
         if (coll.CompareTag("EndLine"))
         {
