@@ -358,7 +358,7 @@ public class GameManager : MonoBehaviour
     public void ActiveExplosionEffect(Vector3 spawnPos, int explosionNum) //0 - normal 1 - rare 2 - alien
     {
         SoundManager.Instance.ExplosionSound();
-        GameObject go = (GameObject)Instantiate(explosionEffect[explosionNum], spawnPos, Quaternion.identity);
+        GameObject go = Instantiate(explosionEffect[explosionNum], spawnPos, Quaternion.identity);
         // Effect instances are destroyed after 2 s.
         Destroy(go, 2f);
     }

@@ -49,7 +49,7 @@ public class ObjectPooler : MonoBehaviour
         coinPooledObjects = new List<GameObject>();
         for (int i = 0; i < coinPooledAmount; i++)
         {
-            GameObject obj = (GameObject)Instantiate(coin);
+            GameObject obj = Instantiate(coin);
             obj.SetActive(false);
             coinPooledObjects.Add(obj);
         }
@@ -57,7 +57,7 @@ public class ObjectPooler : MonoBehaviour
         projectile0PooledObjects = new List<GameObject>();
         for (int i = 0; i < projectile0PooledAmount; i++)
         {
-            GameObject obj = (GameObject)Instantiate(projectile0);
+            GameObject obj = Instantiate(projectile0);
             obj.SetActive(false);
             projectile0PooledObjects.Add(obj);
         }
@@ -65,7 +65,7 @@ public class ObjectPooler : MonoBehaviour
         projectile1PooledObjects = new List<GameObject>();
         for (int i = 0; i < projectile1PooledAmount; i++)
         {
-            GameObject obj = (GameObject)Instantiate(projectile1);
+            GameObject obj = Instantiate(projectile1);
             obj.SetActive(false);
             projectile1PooledObjects.Add(obj);
         }
@@ -73,7 +73,7 @@ public class ObjectPooler : MonoBehaviour
         smallMeatPooledObjects = new List<GameObject>();
         for (int i = 0; i < smallMeatPooledAmount; i++)
         {
-            GameObject obj = (GameObject)Instantiate(smallMeat);
+            GameObject obj = Instantiate(smallMeat);
             obj.SetActive(false);
             smallMeatPooledObjects.Add(obj);
         }
@@ -81,7 +81,7 @@ public class ObjectPooler : MonoBehaviour
         bigMeatPooledObjects = new List<GameObject>();
         for (int i = 0; i < bigMeatPooledAmount; i++)
         {
-            GameObject obj = (GameObject)Instantiate(bigMeat);
+            GameObject obj = Instantiate(bigMeat);
             obj.SetActive(false);
             bigMeatPooledObjects.Add(obj);
         }
@@ -104,7 +104,7 @@ public class ObjectPooler : MonoBehaviour
         {
             // A newly grown coin is left active and is not deactivated like the prewarmed ones.
             // The caller receives it already enabled.
-            GameObject obj = (GameObject)Instantiate(coin);
+            GameObject obj = Instantiate(coin);
             coinPooledObjects.Add(obj);
             return obj;
         }
@@ -125,7 +125,7 @@ public class ObjectPooler : MonoBehaviour
         }
         if (willGrow)
         {
-            GameObject obj = (GameObject)Instantiate(projectile0);
+            GameObject obj = Instantiate(projectile0);
             projectile0PooledObjects.Add(obj);
             return obj;
         }
@@ -145,7 +145,7 @@ public class ObjectPooler : MonoBehaviour
         }
         if (willGrow)
         {
-            GameObject obj = (GameObject)Instantiate(projectile1);
+            GameObject obj = Instantiate(projectile1);
             projectile1PooledObjects.Add(obj);
             return obj;
         }
@@ -167,7 +167,7 @@ public class ObjectPooler : MonoBehaviour
         }
         if (willGrow)
         {
-            GameObject obj = (GameObject)Instantiate(smallMeat);
+            GameObject obj = Instantiate(smallMeat);
             smallMeatPooledObjects.Add(obj);
             return obj;
         }
@@ -188,7 +188,7 @@ public class ObjectPooler : MonoBehaviour
         }
         if (willGrow)
         {
-            GameObject obj = (GameObject)Instantiate(bigMeat);
+            GameObject obj = Instantiate(bigMeat);
             bigMeatPooledObjects.Add(obj);
             return obj;
         }

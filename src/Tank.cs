@@ -42,7 +42,7 @@ public class Tank : Edible
         {
 			// A new missile is instantiated each interval rather than pooled; firing continues
 			// until game over.
-			GameObject cannon = (GameObject)Instantiate(missile, shootPos.transform.position, Quaternion.identity);
+			GameObject cannon = Instantiate(missile, shootPos.transform.position, Quaternion.identity);
             cannon.GetComponent<TankMissile>().damage = damage;
 			yield return new WaitForSeconds(projectileShootDelay);
         }
