@@ -25,8 +25,7 @@ public class Parasite : MonoBehaviour
             while (targetEnemy != null)
             {
                 Vector3 dir = targetEnemy.transform.position - this.transform.position;
-                // 57.29578 converts radians to degrees.
-                float angle = Mathf.Atan2(dir.y, dir.x) * 57.29578f;
+                float angle = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
                 transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);
 
                 transform.Translate(Vector2.right * moveSpeed * Time.deltaTime, Space.Self);
