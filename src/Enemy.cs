@@ -100,8 +100,7 @@ public class Enemy : Edible
 
     public void ChangeMeat()
     {
-        int number = meatNumber;
-        GameObject[] pieces = new GameObject[number];
+        GameObject[] pieces = new GameObject[meatNumber];
 
         if (smallMeat)
         {

@@ -313,7 +313,7 @@ public class Spawner : MonoBehaviour
 			// Unlike the object pick, spawnEndNum is exclusive here. For example, (0, 11) gives
 			// points 0 to 10, and (2, 9) gives 2 to 8.
 			int selectRightSpawnNum = Random.Range(spawnStartNum, spawnEndNum);
-			GameObject temp = Instantiate(spawnObj[selectObjNum], spawnRight[selectRightSpawnNum].position, Quaternion.identity);
+			Instantiate(spawnObj[selectObjNum], spawnRight[selectRightSpawnNum].position, Quaternion.identity);
 		}
 		// The one-second delay lets the selector re-run after the band changes and start the stage
 		// that now matches the distance.
@@ -344,7 +344,7 @@ public class Spawner : MonoBehaviour
 			{
 				// This picks spawn points 0 to 10, because 11 is excluded.
 				int spawnNum = Random.Range(0, 11);
-				GameObject temp = Instantiate(box, spawnRight[spawnNum].position, Quaternion.identity);
+				Instantiate(box, spawnRight[spawnNum].position, Quaternion.identity);
 			}
 		}
 	}
